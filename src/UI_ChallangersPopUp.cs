@@ -1,0 +1,3 @@
+public class UI_ChallangersPopUp : UI_Window
+{
+}

@@ -1,0 +1,3 @@
+public class UI_Congratulations : UI_Window
+{
+}

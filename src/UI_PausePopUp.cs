@@ -1,0 +1,3 @@
+public class UI_PausePopUp : UI_Window
+{
+}

@@ -1,0 +1,3 @@
+public class UI_Welcome : UI_Window
+{
+}

@@ -51,8 +51,9 @@ public class Scene
 		m.All = Add<Animator> ("All").gameObject;
 		m.Hanger = Add<SpriteRenderer> ("Hanger").gameObject;
 		m.Pointer_Holder = new GameObject ("Pointer_Holder");
-		Add<CircleCollider2D> ("Pointer", m.Pointer_Holder).radius = 5;
-		m.Pointer_Holder.transform.children[0].localPosition = new Vector3 (0, 100, 0);
+		CircleCollider2D pointer = Add<CircleCollider2D> ("Pointer", m.Pointer_Holder);
+		pointer.radius = 5;
+		pointer.transform.localPosition = new Vector3 (0, 100, 0);
 		m.Dot_Holder_Holder = new GameObject ("Dot_Holder_Holder");
 		m.Dot_Holder = Make ("Dot_Holder", m.Dot_Holder_Holder);
 		GameObject dot = Make ("Dot", m.Dot_Holder);
@@ -84,17 +85,17 @@ public class Scene
 		d.Shadow = new Color (0.2f, 0.2f, 0.2f);
 
 		// The windows: Welcome and the main UI open, the others closed.
-		GameObject basic = Window<UI_Basic> ("Basic", true);
-		GameObject settings = Window<UI_Settings> ("Settings", false);
-		GameObject levelMenu = Window<UI_LevelSelectMenu> ("LevelSelectMenu", false);
-		GameObject congratulations = Window<UI_Congratulations> ("Congratulations", false);
-		m.WelcomeScript = Window<UI_Welcome> ("Welcome", true).GetComponent<UI_Welcome> ();
-		m.CHPOPScript = Window<UI_ChallangersPopUp> ("SomebadyChallengedYou", false).GetComponent<UI_ChallangersPopUp> ();
-		m.PauseScript = Window<UI_PausePopUp> ("PausePopUp", false).GetComponent<UI_PausePopUp> ();
-		GameObject gameOver = Window<UI_GameOver> ("GameOver", false);
+		m.UI_BasicScript = Window<UI_Basic> ("Basic", true);
+		GameObject basic = m.UI_BasicScript.gameObject;
+		GameObject settings = Window<UI_Settings> ("Settings", false).gameObject;
+		m.LevelSelectMenuScript = Window<UI_LevelSelectMenu> ("LevelSelectMenu", false);
+		GameObject levelMenu = m.LevelSelectMenuScript.gameObject;
+		GameObject congratulations = Window<UI_Congratulations> ("Congratulations", false).gameObject;
+		m.WelcomeScript = Window<UI_Welcome> ("Welcome", true);
+		m.CHPOPScript = Window<UI_ChallangersPopUp> ("SomebadyChallengedYou", false);
+		m.PauseScript = Window<UI_PausePopUp> ("PausePopUp", false);
+		GameObject gameOver = Window<UI_GameOver> ("GameOver", false).gameObject;
 		s.Windows = PlayerLoop.Objects.Select (o => o.GetComponent<UI_Window> ()).Where (w => w != null).ToArray ();
-		m.UI_BasicScript = basic.GetComponent<UI_Basic> ();
-		m.LevelSelectMenuScript = levelMenu.GetComponent<UI_LevelSelectMenu> ();
 		m.PauseText = Add<Text> ("PauseText", m.PauseScript.gameObject);
 		m.WatchVid = Add<CanvasGroup> ("WatchVid", gameOver);
 		m.WatchVidShop = Add<CanvasGroup> ("WatchVidShop");
@@ -181,12 +182,12 @@ public class Scene
 		return Make (name, parent).AddComponent<T> ();
 	}
 
-	static GameObject Window<T> (string name, bool open) where T : UI_Window, new ()
+	static T Window<T> (string name, bool open) where T : UI_Window, new ()
 	{
 		T window = Add<T> (name);
 		window.gameObject.AddComponent<CanvasGroup> ();
 		if (!open) window.Close ();
-		return window.gameObject;
+		return window;
 	}
 
 	UI_Button Button (string name, GameObject parent, GameObject target, string method)
@@ -237,21 +238,23 @@ public class Scene
 				TapArea.OnPointerDown (new PointerEventData ());
 				break;
 			case "wait":
-				for (int i = 0; words[1] == "dot" ? i < 600 && !ManagerScript.InTrigger : i < (int)Math.Round (float.Parse (words[1]) / FrameTime); i++)
+				bool untilDot = words[1] == "dot";
+				int frames = untilDot ? 600 : (int)Math.Round (float.Parse (words[1]) / FrameTime);
+				for (int i = 0; i < frames && !(untilDot && ManagerScript.InTrigger); i++)
 				{
 					PlayerLoop.Frame (FrameTime);
 				}
 				Print ();
 				return;
-			case "click" when Reachable (target) && target.GetComponent<UI_Button> () != null:
-				target.GetComponent<UI_Button> ().OnPointerClick (new PointerEventData ());
+			case "click" when Reachable (target) && target.GetComponent<UI_Button> () is UI_Button button:
+				button.OnPointerClick (new PointerEventData ());
 				break;
-			case "toggle" when Reachable (target) && target.GetComponent<Toggle> () != null:
-				target.GetComponent<Toggle> ().isOn = !target.GetComponent<Toggle> ().isOn;
+			case "toggle" when Reachable (target) && target.GetComponent<Toggle> () is Toggle toggle:
+				toggle.isOn = !toggle.isOn;
 				if (ToggleMessages[words[1]] != null) ManagerScript.gameObject.SendMessage (ToggleMessages[words[1]]);
 				break;
-			case "type" when target?.GetComponent<InputField> () != null && words.Length == 3:
-				target.GetComponent<InputField> ().text = words[2];
+			case "type" when target?.GetComponent<InputField> () is InputField field && words.Length == 3:
+				field.text = words[2];
 				break;
 			case "pause":
 				PlayerLoop.Pause ();

@@ -5,11 +5,11 @@ using SecPlayerPrefs;
 
 public class Ads_AdMob : MonoBehaviour
 {
-	public void ShowBannerAd () { Show ("banner shown"); }
-	public void HideBannerAd () { Show ("banner hidden"); }
-	public void ShowInterAd () { Show ("interstitial shown"); }
+	public void ShowBannerAd () { Print ("banner shown"); }
+	public void HideBannerAd () { Print ("banner hidden"); }
+	public void ShowInterAd () { Print ("interstitial shown"); }
 
-	void Show (string ad)
+	void Print (string ad)
 	{
 		if (SecurePlayerPrefs.GetInt ("BoughtNoAds") != 1)
 		{

@@ -291,6 +291,7 @@ namespace UnityEngine
 			Broadcast ("OnApplicationPause", false);
 		}
 
+		// Each message always comes with the same argument types, so a type and a name find the method.
 		internal static bool Call (MonoBehaviour c, string method, params object[] args)
 		{
 			if (!Methods.TryGetValue ((c.GetType (), method), out MethodInfo m))

@@ -128,7 +128,13 @@ public class LockDesign : MonoBehaviour
 			RandomNumber = 0;
 		}
 		// Level 0 or below matches no branch, yet the fade still restarts with the current
-		// colours.
+		// colours. A fade cut short starts the next one from the colour shown now, for its full
+		// length.
+		if (IsRunning)
+		{
+			FromColor = BackGroundCam.backgroundColor;
+		}
+		TransitionTime = TransitionLenght;
 		IsRunning = true;
 	} 
 }

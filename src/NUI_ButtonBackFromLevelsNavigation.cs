@@ -16,6 +16,7 @@ public class NUI_ButtonBackFromLevelsNavigation : MonoBehaviour
 		if (OpenedFromSettings) 
 		{
 			MenuSettings.SendMessage ("Open");
+			this.gameObject.GetComponent<UI_Button> ().MaybeOpenGameOver = false;
 		} 
 		else if (OpenedFromSettings == false)
 		{

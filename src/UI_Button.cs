@@ -87,7 +87,7 @@ public class UI_Button : MonoBehaviour, IPointerClickHandler  {
 		}
 		
 		// Shows the pressed color until Update restores the resting one.
-		EveryButtonImage.color = MenuManager.DefaultBlack;
+		EveryButtonImage.color = MenuManager.DefaultPressed;
 		RunningCountDown = true;
 	}
 }

@@ -29,11 +29,12 @@ public class UI_LevelSelectButton : MonoBehaviour {
 		
 		if (FromSettingsScript.OpenedFromSettings){
 			SettingsMenu.GetComponent<UI_Settings>().Open();
+			gameObject.GetComponent<UI_Button>().MaybeOpenGameOver = false;
 		} else {
 			MenuBasicUI.SendMessage("Open");
-			// Set on the sibling UI_Button so its click handler shows the banner and may open game
-			// over.
-			gameObject.GetComponent<UI_Button>().OpenBannerAd = true;
+			// The banner returns with the main UI; the flag is set on the sibling UI_Button, whose
+			// click handler checks it after this runs, so game over may open.
+			FromSettingsScript.AdmobScript.ShowBannerAd();
 			gameObject.GetComponent<UI_Button>().MaybeOpenGameOver = true;
 		}
 		LevelSelectMenu.GetComponent<UI_LevelSelectMenu>().Close();

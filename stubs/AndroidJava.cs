@@ -8,7 +8,11 @@ public class AndroidJavaObject
 	string name;
 	public List<string> Calls = new List<string> ();
 
-	public AndroidJavaObject (string className) { name = className; }
+	public AndroidJavaObject (string className, params object[] args)
+	{
+		name = className;
+		if (args.Length > 0) Calls.Add ("new(" + string.Join (", ", args) + ")");
+	}
 
 	public T Call<T> (string method, params object[] args)
 	{
@@ -34,6 +38,7 @@ public class AndroidJavaObject
 
 	public T GetStatic<T> (string field)
 	{
+		if (typeof (T) == typeof (int)) return default (T);
 		return (T)(typeof (T) == typeof (string) ? name + "." + field : (object)new AndroidJavaObject (name + "." + field));
 	}
 

@@ -108,6 +108,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void StartCoroutine (IEnumerator routine) { PlayerLoop.Run (routine); }
+		public static void Destroy (Texture2D texture) { texture.pixels = null; }
 	}
 
 	/// <summary>
@@ -187,6 +188,7 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath = Directory.CreateDirectory (Path.Combine (Path.GetTempPath (), "lock-game")).FullName;
 		public static bool isEditor { get { return false; } }
+		public static string identifier = "com.example.lockgame";
 	}
 
 	public static class Debug
@@ -207,7 +209,7 @@ namespace UnityEngine
 	public class Texture2D
 	{
 		int width, height;
-		byte[] pixels;
+		internal byte[] pixels;
 
 		public Texture2D (int width, int height, TextureFormat format, bool mipChain)
 		{

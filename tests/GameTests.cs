@@ -116,7 +116,7 @@ public class GameTests
 	{
 		Assert.Contains ("ad: banner hidden", Play ("click LevelsButton"));
 		Assert.Equal ((true, false), (IsOpen ("LevelSelectMenu"), IsOpen ("Basic")));
-		Play ("click Level7");
+		Assert.Contains ("ad: banner shown", Play ("click Level7"));
 		Assert.Equal ((7, "7", "7"), (Pref ("CurrentLevel"), Lock, Game.Levels.LevelSelectText.text));
 		Assert.Equal ((false, true), (IsOpen ("LevelSelectMenu"), IsOpen ("Basic")));
 		Assert.Contains ("ad: banner shown", Play ("click LevelsButton", "click LevelsBack"));
@@ -139,7 +139,7 @@ public class GameTests
 		Play ("tap", "tap", "tap");
 		Assert.Contains ("ad: banner hidden", Play ("click SettingsButton"));
 		Assert.Equal ((true, false, false), (IsOpen ("Settings"), IsOpen ("Basic"), IsOpen ("GameOver")));
-		Assert.Equal (new Color (0, 0, 0), button.color);
+		Assert.Equal (new Color (0.8f, 0.8f, 0.8f), button.color);
 		Play ("wait 0.1");
 		Assert.Equal (new Color (1, 1, 1), button.color);
 		Assert.Contains ("ad: banner shown", Play ("click SettingsBack"));
@@ -164,6 +164,8 @@ public class GameTests
 		Play ("type LevelField 12", "click CheatButton");
 		string shared = Play ("click Share");
 		Assert.Contains ("I have unlocked 12 locks", shared);
+		Assert.DoesNotContain ("file://", shared);
+		Assert.Contains ("getUriForFile(", shared);
 		string png = Directory.GetFiles (Application.persistentDataPath, "*.png").Single (f => shared.Contains (f));
 		Assert.Equal (new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes (png).Take (4));
 	}

@@ -18,10 +18,10 @@ public class UI_LevelSelectButton : MonoBehaviour {
 	/// </summary>
 	void Run(){
 
-		int i;
-		// A label that fails to parse leaves i at 0, which is stored as the level.
-		int.TryParse(GetComponentInChildren<Text>().text, out i);	
-		SecurePlayerPrefs.SetInt("CurrentLevel", i);
+		int level;
+		// A label that fails to parse leaves level at 0, and that is stored.
+		int.TryParse(GetComponentInChildren<Text>().text, out level);	
+		SecurePlayerPrefs.SetInt("CurrentLevel", level);
 		
 		LevelSelectScript.InitStatusLVL();
 		ManagerScript.ResetGame();

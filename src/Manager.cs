@@ -62,15 +62,15 @@ public class Manager : MonoBehaviour
 
 	public void FieldCheatButton()
 	{ 
-		int i = 0, l = 0;
-		if (int.TryParse (fieldcheat.text.ToString (), out i))
+		int level, keys;
+		if (int.TryParse (fieldcheat.text, out level))
 		{
-			if (int.TryParse (fieldkeys.text.ToString (), out l))
+			if (int.TryParse (fieldkeys.text, out keys))
 			{
-				SecurePlayerPrefs.SetInt ("Keys", l); 
+				SecurePlayerPrefs.SetInt ("Keys", keys); 
 			}
-			SecurePlayerPrefs.SetInt ("TopLevel", i);
-			SecurePlayerPrefs.SetInt ("CurrentLevel", i);
+			SecurePlayerPrefs.SetInt ("TopLevel", level);
+			SecurePlayerPrefs.SetInt ("CurrentLevel", level);
 			ResetGame ();
 		}
 	}

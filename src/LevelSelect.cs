@@ -19,7 +19,7 @@ public class LevelSelect : MonoBehaviour
 
 	public void InitStatusLVL()
 	{
-		LevelSelectText.text = string.Empty + SecurePlayerPrefs.GetInt ("CurrentLevel").ToString ();
+		LevelSelectText.text = SecurePlayerPrefs.GetInt ("CurrentLevel").ToString ();
 		if (SecurePlayerPrefs.GetInt ("TopLevel") == SecurePlayerPrefs.GetInt ("CurrentLevel")) {Right.enabled = false;} else {Right.enabled = true;}
 		if (SecurePlayerPrefs.GetInt ("CurrentLevel") == 1) {Left.enabled = false;} else {Left.enabled = true;}
 	}

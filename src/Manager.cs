@@ -278,7 +278,7 @@ public class Manager : MonoBehaviour
 		{
 			if (SecurePlayerPrefs.GetInt ("SoundsSet") == 2) 
 			{
-				source.PlayOneShot (SucessTapSound, (Vol));
+				source.PlayOneShot (SucessTapSound, Vol);
 			}
 			// A hit reverses rotation and dot side together, so the next dot is always ahead of
 			// the pointer.
@@ -315,7 +315,7 @@ public class Manager : MonoBehaviour
 	{
 		if (SecurePlayerPrefs.GetInt ("SoundsSet") == 2) 
 		{
-			source.PlayOneShot (FailTapSound, (Vol));
+			source.PlayOneShot (FailTapSound, Vol);
 		}
 
 		if (SecurePlayerPrefs.GetInt ("VibrationsSet") == 2) 
@@ -347,7 +347,7 @@ public class Manager : MonoBehaviour
 	{
 		if (SecurePlayerPrefs.GetInt ("SoundsSet") == 2) 
 		{
-			source.PlayOneShot (UnlockSound, (Vol));
+			source.PlayOneShot (UnlockSound, Vol);
 
 		}
 

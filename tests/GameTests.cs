@@ -135,13 +135,14 @@ public class GameTests
 	[Fact]
 	public void NavigationSwapsWindowsFlashesAndBringsGameOverBack ()
 	{
-		Image button = GameObject.Find ("SettingsButton").GetComponent<Image> ();
+		UI_Button button = GameObject.Find ("SettingsButton").GetComponent<UI_Button> ();
+		Image image = button.GetComponent<Image> ();
 		Play ("tap", "tap", "tap");
 		Assert.Contains ("ad: banner hidden", Play ("click SettingsButton"));
 		Assert.Equal ((true, false, false), (IsOpen ("Settings"), IsOpen ("Basic"), IsOpen ("GameOver")));
-		Assert.Equal (new Color (0.8f, 0.8f, 0.8f), button.color);
+		Assert.Equal (button.MenuManager.DefaultPressed, image.color);
 		Play ("wait 0.1");
-		Assert.Equal (new Color (1, 1, 1), button.color);
+		Assert.Equal (button.MenuManager.DefaultWhite, image.color);
 		Assert.Contains ("ad: banner shown", Play ("click SettingsBack"));
 		Assert.Equal ((false, true, true), (IsOpen ("Settings"), IsOpen ("Basic"), IsOpen ("GameOver")));
 	}

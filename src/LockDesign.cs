@@ -15,7 +15,6 @@ public class LockDesign : MonoBehaviour
 
 	void Awake()
 	{
-		TransitionTime = TransitionLenght;
 		Colors ();
 	}
 
